@@ -182,7 +182,7 @@ public class CutsceneControl : MonoBehaviour {
 	void OnGUI () {
 
 		// Some lines use the alternate skin, meant to mark a different speaker on the radio.
-		if (gameManager.levelProgress == 8 || (gameManager.levelProgress == 6 && (messageNumber == 1 || messageNumber == 5))) {
+		if (gameManager.levelProgress == 8 || (gameManager.levelProgress == 7 && (messageNumber == 1 || messageNumber == 5))) {
 			GUI.skin = altSkin;
 		} else {
 			GUI.skin = mainSkin;
