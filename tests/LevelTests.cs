@@ -18,9 +18,17 @@ public class LevelTests : Game
 		Run(0.6f);
 		Assert.Equal(180f, mover.eulerAngles.y);
 		Vector3 before = mover.position;
-		Run(0.5f);
-		Assert.Equal(before.z - 2.5f, mover.position.z, 1);
-		Assert.NotEqual(before.y, mover.position.y);
+		int turns = 0;
+		float last = 0;
+		for (int frame = 0; frame < 60; frame++) {
+			float y0 = mover.position.y;
+			Engine.Frame();
+			float step = mover.position.y - y0;
+			if (step * last < 0) turns++;
+			if (step != 0) last = step;
+		}
+		Assert.Equal(before.z - 5, mover.position.z, 1);
+		Assert.True(turns >= 4, turns + " turns of the head bob");
 
 		float y = mover.position.y;
 		mover.gameObject.SendMessage("OnTriggerEnter");
@@ -106,20 +114,22 @@ public class LevelTests : Game
 	[Fact]
 	public void CityRaisesBuildingsAndCarsFromTheFourSidesFacingInwardsAndRemovesThem30AboveThePlayer()
 	{
-		Start(1, "Level1");
+		Start(2, "Level2");
 		GameObject under = Engine.Objects.First(g => g.GetComponent<FallingMovement>() != null);
 		Assert.Equal(new Vector3(0, -999, 0), under.transform.position);
 		HashSet<GameObject> cars = new HashSet<GameObject>();
-		for (int frame = 0; frame < 20 * 60; frame++) {
+		HashSet<string> sides = new HashSet<string>();
+		for (int frame = 0; frame < 20 * 60 || sides.Count < 4 && frame < 150 * 60; frame++) {
 			Engine.Frame();
 			Assert.All(Engine.Objects.Where(g => g.GetComponent<FallingMovement>() != null || g.GetComponent<CarMovement>() != null), g => Assert.True(g.transform.position.y <= 30));
 			foreach (GameObject car in Engine.Objects.Where(g => g.GetComponent<CarMovement>() != null && cars.Add(g))) {
 				Vector3 p = car.transform.position, f = car.transform.forward;
 				Assert.True(Math.Abs(p.x) == 300 && Math.Abs(p.z) <= 40 || Math.Abs(p.z) == 300 && Math.Abs(p.x) <= 40, p.ToString());
 				Assert.True(-(f.x * p.x + f.z * p.z) > 299, f.ToString());
+				sides.Add(Math.Abs(p.x) == 300 ? "x" + p.x : "z" + p.z);
 			}
 		}
-		Assert.NotEmpty(cars);
+		Assert.Equal(4, sides.Count);
 		Assert.True(under == null && under.transform.position.y > 30);
 	}
 
