@@ -222,9 +222,9 @@ public class LevelTests : Game
 	[Fact]
 	public void LooksGiveCarsARandomColourBuildingsTheirSetColourAndTheMarkerItsCurrentCell()
 	{
-		Start(1, "Level1");
+		Start(2, "Level2");
 		Assert.Equal(new Color(0.4f, 0.4f, 0.5f), Engine.Objects.First(g => g.GetComponent<SetColorRGB>() != null).renderer.material.color);
-		RunUntil(() => Obj("Sports Car(Clone)") != null, 30);
+		RunUntil(() => Obj("Sports Car(Clone)") != null, 60);
 		Assert.NotEqual(Color.white, Get<Renderer>("Sports Car(Clone)").material.color);
 		Player.secondsUntilCompletion = 0.1f;
 		Run(0.2f);

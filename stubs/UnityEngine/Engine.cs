@@ -155,6 +155,7 @@ namespace UnityEngine
 			Screen.lockCursor = false;
 			GUI.skin = null;
 			Random.seed = Environment.TickCount;
+			// The scripts print numbers with ToString (CountDown): a point before the decimals, as in the engine.
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			PlayerPrefs.Load();
 			Load(firstScene);
