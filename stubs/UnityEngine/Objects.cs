@@ -174,10 +174,9 @@ namespace UnityEngine
 			{
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
-				if (parentTransform != null) parentTransform.children.Remove(this);
-				parentTransform = value;
+				Detach();
 				if (value != null) {
-					value.children.Add(this);
+					SetParentLocal(value);
 					Vector3 ps = value.lossyScale;
 					localScl = new Vector3(s.x / ps.x, s.y / ps.y, s.z / ps.z);
 				} else localScl = s;
