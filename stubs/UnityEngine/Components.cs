@@ -75,6 +75,7 @@ namespace UnityEngine
 
 		internal override void CopyFrom(Component source, Func<object, object> map)
 		{
+			base.CopyFrom(source, map);
 			Animator a = (Animator)source;
 			foreach (var kv in a.ints) ints[kv.Key] = kv.Value;
 			foreach (var kv in a.bools) bools[kv.Key] = kv.Value;
@@ -111,7 +112,7 @@ namespace UnityEngine
 
 		internal override void CopyFrom(Component source, Func<object, object> map)
 		{
-			clip = ((AudioSource)source).clip;
+			base.CopyFrom(source, map);
 			level = ((AudioSource)source).level;
 		}
 	}
