@@ -175,8 +175,11 @@ public class CutsceneControl : MonoBehaviour {
 	}
 
 	void OnMouseDown () {
-		AdvanceText();
-		CheckIfEnd();
+		// Past the last line the briefing is ending, so a click does nothing.
+		if (messageNumber < messageSet.Length) {
+			AdvanceText();
+			CheckIfEnd();
+		}
 	}
 
 	void OnGUI () {
@@ -188,7 +191,7 @@ public class CutsceneControl : MonoBehaviour {
 			GUI.skin = mainSkin;
 		}
 		// The button spans the bottom 80 pixels; clicking it or the object itself both advance.
-		if(GUI.Button(new Rect(10, Screen.height - 90, Screen.width - 10, 80), typeMessage)) {
+		if(GUI.Button(new Rect(10, Screen.height - 90, Screen.width - 10, 80), typeMessage) && messageNumber < messageSet.Length) {
 			AdvanceText();
 			CheckIfEnd();
 		}
@@ -203,8 +206,8 @@ public class CutsceneControl : MonoBehaviour {
 			audio.PlayOneShot(radio[talkingRadio]);
 
 			typeMessage = string.Empty;
-			// messageNumber can reach messageSet.Length here; CheckIfEnd, called right after,
-			// handles that before the next index is read.
+			// messageNumber can reach messageSet.Length here; TypeText then types nothing, and
+			// CheckIfEnd, called right after, ends the briefing.
 			messageNumber += 1;
 			stopTyping = false;
 			StartCoroutine("TypeText");
@@ -248,7 +251,7 @@ public class CutsceneControl : MonoBehaviour {
 	/// each letter.
 	/// </summary>
 	IEnumerator TypeText () {
-		if (!stopTyping) {
+		if (!stopTyping && messageNumber < messageSet.Length) {
 			foreach(char letter in messageSet[messageNumber].ToCharArray()) {
 				typeMessage += letter;
 

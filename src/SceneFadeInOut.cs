@@ -31,7 +31,8 @@ public class SceneFadeInOut : MonoBehaviour {
 
 	void Update () {
 		
-		if (sceneStarting) {
+		// Once the scene is ending, the fade to black alone runs, even if the fade-in is unfinished.
+		if (sceneStarting && !sceneEnding) {
 			StartScene();
 		}
 

@@ -22,6 +22,7 @@ public class GlobeTests : Game
 		ClickThroughBriefing(21);
 		Engine.Frame();
 		Assert.Null(Obj("Radio"));
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("exception"));
 		Assert.Equal(1, Manager.levelProgress);
 		Assert.Equal(1, Get<LevelSelect>("Level Marker(Clone)").levelNumber);
 	}
@@ -51,6 +52,10 @@ public class GlobeTests : Game
 		Start(11, "Level_Select");
 		Run(2);
 		ClickThroughBriefing(22);
+		Click(Obj("Radio"));
+		Engine.ClickNextButton();
+		Engine.Frame();
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("exception"));
 		Assert.NotNull(Obj("Radio"));
 		Assert.Equal(0.25f, Get<SceneFadeInOut>("Screen Fader").fadeOutSpeed);
 		Run(8);

@@ -36,6 +36,12 @@ public class MenuTests : Game
 		Click(Obj("Play"));
 		Run(3);
 		Assert.Equal("Level_Select", Engine.Scene);
+		// A click while the title still fades in
+		Start(0, "Title_Screen");
+		Run(0.5f);
+		Click(Obj("Play"));
+		Run(3);
+		Assert.Equal("Level_Select", Engine.Scene);
 	}
 
 	[Fact]
