@@ -8,9 +8,6 @@ public class ChooseRandomColor : MonoBehaviour {
 
 	void Awake () {
 
-		// Reseeding from the clock in Awake means every object with this script reseeds the shared
-		// generator, so objects created in the same tick get the same colour.
-		Random.seed = (int)System.DateTime.Now.Ticks;
 		//set R to random value between 0 and 1
 		R = Random.Range (0.0f, 1.0f);
 		//set G to random value between 0 and 1

@@ -39,8 +39,7 @@ public class RandomObjectCreation : MonoBehaviour
 
 	void Awake () 
 	{
-		// Reseeds Unity's shared generator; TrooperActions reseeds it again whenever a trooper is
-		// made.
+		// Reseeds Unity's shared generator once, as the level starts.
 		Random.seed = (int)System.DateTime.Now.Ticks; // Random seed that is based off of time and stuff so it's not the same random order every time
 		player = GameObject.Find("Player"); // Find the player
 		playerMovement = player.GetComponent<PlayerMovement>(); // Find the player's script for movement
@@ -112,8 +111,8 @@ public class RandomObjectCreation : MonoBehaviour
 		for (int i = 0; i < numBuildingsPerCreation; i++) // Buncha buildings
 		{
 			// The int Random.Range leaves out its upper bound, so this picks from 0 to
-			// buildingCount - 2.
-			int rnd = Random.Range(0, buildingCount - 1); // Random number from 0 to how many buildings there are
+			// buildingCount - 1.
+			int rnd = Random.Range(0, buildingCount); // Random number from 0 to how many buildings there are
 			position = new Vector3(Random.Range(-buildingCreationRadius, buildingCreationRadius), height, Random.Range(-buildingCreationRadius, buildingCreationRadius)); // Based off a radius
 			switch (rnd)
 			{
@@ -160,7 +159,7 @@ public class RandomObjectCreation : MonoBehaviour
 		Vector3 position; // Same 
 		Quaternion newRotation = transform.rotation; // Same
 		
-		int rnd = Random.Range(0, buildingCount - 1); // Same
+		int rnd = Random.Range(0, buildingCount); // Same
 		position = new Vector3(player.transform.position.x, height, player.transform.position.z); // This is on top of the player
 		switch (rnd)
 		{
@@ -199,9 +198,9 @@ public class RandomObjectCreation : MonoBehaviour
 		Vector3 position; // Same as always
 		for (int i = 0; i < numCarsPerCreation; i++) // Number of cars at once
 		{
-			// The upper bound is left out, so the last car index is never picked; cases 5 to 7
-			// only matter if carCount is 7 or more.
-			int rnd = Random.Range(0, carCount - 1); // Same as above
+			// The upper bound is left out, so this picks from 0 to carCount - 1; cases 5 to 7
+			// only matter if carCount is 6 or more.
+			int rnd = Random.Range(0, carCount); // Same as above
 			position = CreateCarPosition(); // Create a position from the 4 basic points
 			switch (rnd)
 			{

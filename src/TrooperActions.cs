@@ -19,9 +19,6 @@ public class TrooperActions : MonoBehaviour
 
 	void Awake ()
 	{
-		// Reseeding from the time on every spawn also resets the generator RandomObjectCreation is
-		// using.
-		Random.seed = (int)System.DateTime.Now.Ticks; // Same as in RandomObjectCreation.cs
 		playerTransform = GameObject.Find ("Player").transform; // Find the player
 		playerMovement = GameObject.Find ("Player").GetComponent<PlayerMovement>(); // Find the player's movement script
 	}
