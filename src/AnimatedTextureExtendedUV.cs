@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class AnimatedTextureExtendedUV : MonoBehaviour 
 {
-	private Vector2 offset;
 	public int totalCells = 4;
 	public int colCount;
 	public int rowCount;

@@ -216,7 +216,6 @@ public class CutsceneControl : MonoBehaviour {
 			// clears it.
 			stopTyping = true;
 			StopCoroutine("TypeText");
-			typeMessage = string.Empty;
 			typeMessage = messageSet[messageNumber];
 		}
 	}

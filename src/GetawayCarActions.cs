@@ -81,7 +81,7 @@ public class GetawayCarActions : MonoBehaviour
 			{
 				currentDiveAngle = 0f;
 				// After a win the car keeps driving forward forever and is never destroyed here.
-				transform.position = transform.position += transform.forward * moveSpeed;  // Move towards the player
+				transform.position += transform.forward * moveSpeed;  // Move towards the player
 				animator.SetInteger("hoodStage_anim", 2); // Victory Dance
 			}
 		}
