@@ -18,7 +18,7 @@ public class GetawayCarActions : MonoBehaviour
 	void Awake () 
 	{
 		// Relies on child order: child 0 is the car body and its child 0 holds the Animator.
-		diveRotator = transform.GetChild(0).transform; // Child zero is the car, since the driver had to be a child
+		diveRotator = transform.GetChild(0); // Child zero is the car, since the driver had to be a child
 		diveRotation = diveRotator.localEulerAngles; // The angle that the car begins at
 		diveRotation.x = currentDiveAngle; // The angle that the car ends at
 		diveRotator.localEulerAngles = diveRotation; // Set the car's angle

@@ -67,7 +67,7 @@ public class LevelGrid : MonoBehaviour {
 			//Instantiate prefab
 			GameObject newLevel = (GameObject)Instantiate(levelPrefab, Vector3.zero, levelPrefab.transform.rotation);
 			//Parent prefab to sphere
-			newLevel.transform.parent = transform.GetChild(0).transform;
+			newLevel.transform.parent = transform.GetChild(0);
 			//Set the level number
 			newLevel.GetComponent<LevelSelect>().levelNumber = i+1;
 		}

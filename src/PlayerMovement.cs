@@ -23,7 +23,7 @@ public class PlayerMovement : MonoBehaviour
 	void Awake ()
 	{
 		// Child 0 must be the camera with a FreefallCamera component.
-		cameraAngle = transform.GetChild(0).transform.eulerAngles; // The Camera has been named Camera and is a child
+		cameraAngle = transform.GetChild(0).eulerAngles; // The Camera has been named Camera and is a child
 		defaultAngle = transform.GetChild(0).GetComponent<FreefallCamera>().defaultAngle; // Retrieve variables from the camera script
 		angleDeadzone = transform.GetChild(0).GetComponent<FreefallCamera>().angleDeadzone;
 		spinAngle = 0; // Set actual variables to defaults
@@ -173,7 +173,7 @@ public class PlayerMovement : MonoBehaviour
 
 	void GetCameraAngles() // For updating the camera
 	{
-		cameraAngle = transform.GetChild(0).transform.localEulerAngles;
+		cameraAngle = transform.GetChild(0).localEulerAngles;
 		defaultAngle = transform.GetChild(0).GetComponent<FreefallCamera>().defaultAngle;
 		angleDeadzone = transform.GetChild(0).GetComponent<FreefallCamera>().angleDeadzone;
 	}
